@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class CoinRush : MonoBehaviour {
+    public float rotationSpeed;
+    public Transform coinRush;
+    
+	void Update () {
+        coinRush.Rotate(Vector3.up, rotationSpeed * Time.deltaTime);
+        // The pickup vanishes once the player is dead.
+        if (Stats.instance.isDead) gameObject.SetActive(false);
+    }
+
+    void OnTriggerEnter(Collider collider)
+    {
+        if (collider.tag == "Player")
+        {
+            if (!Stats.instance.isDead)
+            {
+                // The effect applies only while alive, but touching always removes the pickup.
+                PickUps.instance.GetCoinRush();
+            }
+            gameObject.SetActive(false);
+        }
+    }
+}
