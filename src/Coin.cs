@@ -38,7 +38,7 @@ public class Coin : MonoBehaviour {
                 // Magnet pickups are counted only outside a headstart.
                 if (magnet && Movement.instance.HeadstartTime == 0)
                 {
-                    Stats.instance.counters[Stats.CounterType.CoinsMagnet]++;
+                    Stats.instance.counters[Stats.CounterType.CoinsWithMagnet]++;
                 }
 
                 coinSound.pitch = PickUps.instance.coinPitch;

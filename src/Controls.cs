@@ -247,7 +247,7 @@ public class Controls : MonoBehaviour
             isJump = false;
             diveSound.Play();
             PlaySplash();
-            Stats.instance.counters[Stats.CounterType.Deeps]++;
+            Stats.instance.counters[Stats.CounterType.Dive]++;
             PlayerInit.instance.Animator.SetTrigger("idle");
         }
     }

@@ -70,7 +70,7 @@ public class DeathCollision : MonoBehaviour {
             }
             if (transform.position.x > - 1f) {
               if (transform.position.x < 1f) {
-                Stats.instance.counters[Stats.CounterType.bumps]++;
+                Stats.instance.counters[Stats.CounterType.TakeDown]++;
               }
             }
             if (obstacle != null){
@@ -98,7 +98,7 @@ public class DeathCollision : MonoBehaviour {
   private void Death(Collider collider){
     PlayerInit.instance.Death();
     HUDControls.instance.ShowControls(false);
-    Stats.instance.counters[Stats.CounterType.deaths]++;
+    Stats.instance.counters[Stats.CounterType.Die]++;
     Stats.instance.isDead = true;
 
     GetComponent<Controls>().enabled = false;

@@ -5,6 +5,7 @@ public class Main : MonoBehaviour
 {
     public List<Transform> camPoints;
     public Transform garageCamPoint;
+    public GameObject dailyReward;
 
     public UILabel mysteryBoxLabel;
     public GameObject MysteryBoxButton;
@@ -47,6 +48,18 @@ public class Main : MonoBehaviour
 	void Start()
 	{
 		MenuCamera.instance.SetTargetNow(camPoints[0]);
+
+		// Counts the days in a row on which the menu opens, up to the seven ticks, and shows the
+		// daily reward once on each new day.
+		int today = System.DateTime.Today.Subtract(System.DateTime.MinValue).Days;
+		int lastDay = PlayerPrefs.GetInt("dailyRewardDate", 0);
+		if (today != lastDay)
+		{
+			int days = today == lastDay + 1 ? Mathf.Min(PlayerPrefs.GetInt("dailyRewardDays", 0) + 1, 7) : 1;
+			PlayerPrefs.SetInt("dailyRewardDays", days);
+			PlayerPrefs.SetInt("dailyRewardDate", today);
+			dailyReward.SetActive(true);
+		}
 	}
 
     private void MysteryBox()

@@ -56,16 +56,16 @@ public class PowerSelectInGame : MonoBehaviour
         if (isHeadstart)
         {
             Movement.instance.Headstart();
-            Stats.instance.counters[Stats.CounterType.HEADSTARTS]++;
+            Stats.instance.counters[Stats.CounterType.Headstart]++;
         }
         if (isSuperHeadstart)
         {
             Movement.instance.SuperHeadstart();
-            Stats.instance.counters[Stats.CounterType.MEGA_HEADSTARTS]++;
+            Stats.instance.counters[Stats.CounterType.SuperHeadstart]++;
         }
         if(isScore5)
         {
-            Stats.instance.counters[Stats.CounterType.SCORE5]++;
+            Stats.instance.counters[Stats.CounterType.Score5]++;
         }
         NGUITools.SetActive(HUDPanel, true);
         NGUITools.SetActive(gameObject, false);
