@@ -87,9 +87,11 @@ public static class Program
 		MethodInfo method = target.GetComponents<MonoBehaviour>().Select(b => Engine.Method(b.GetType(), message)).FirstOrDefault(m => m != null);
 		if (method == null) return objectName + " has no " + message + "\n";
 		object value = null;
-		if (argument != null && method.GetParameters().Length == 1)
+		Type type = method.GetParameters().Length == 1 ? method.GetParameters()[0].ParameterType : null;
+		// An input field submits text, an empty one too.
+		if (type == typeof(string) || argument != null && type != null)
 		{
-			try { value = Convert.ChangeType(argument, method.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture); }
+			try { value = Convert.ChangeType(argument ?? "", type, CultureInfo.InvariantCulture); }
 			catch (FormatException) { return "bad argument " + argument + "\n"; }
 		}
 		target.SendMessage(message, value);

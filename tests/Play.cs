@@ -1,5 +1,6 @@
 // Drives the game the way a player does, through the console's commands, from empty PlayerPrefs.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -24,6 +25,29 @@ public abstract class Play
 
 	protected static string Show() { return Program.Run("show"); }
 
+	// Waits frame by frame until the condition holds; fails past the limit.
+	protected static void WaitUntil(Func<bool> condition, float seconds = 30)
+	{
+		for (int i = 0; !condition(); i++)
+		{
+			Assert.True(i < seconds * 30, "timed out");
+			Program.Run("wait 0.0333");
+		}
+	}
+
+	// A run after the tutorial.
+	protected static void StartRun(params string[] prefs)
+	{
+		PlayerPrefs.SetInt("tutorial", 1);
+		for (int i = 0; i < prefs.Length; i += 2) PlayerPrefs.SetInt(prefs[i], int.Parse(prefs[i + 1]));
+		Program.Start("1");
+	}
+
+	protected static IEnumerable<GameObject> All(string name)
+	{
+		return Engine.Objects.Where(o => o.name == name && o.activeInHierarchy);
+	}
+
 	protected static GameObject Find(string name)
 	{
 		return Engine.Objects.First(o => o.name == name);
@@ -32,4 +56,14 @@ public abstract class Play
 	protected static T Get<T>(string name) { return Find(name).GetComponent<T>(); }
 
 	protected static string Label(string name) { return Get<UILabel>(name).text; }
+
+	protected static Transform Player { get { return PlayerInit.instance.transform; } }
+
+	// A pickup placed ahead of the player, as Enemies places them.
+	protected static GameObject Ahead(GameObject prefab, float distance = 10)
+	{
+		GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
+		go.transform.position = new Vector3(Player.position.x, 0, Player.position.z + distance);
+		return go;
+	}
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class StartTests : Play
@@ -18,6 +19,39 @@ public class StartTests : Play
 		Run("wait 6");
 		shown = Show();
 		Assert.Contains("UI/Main/highscore: High score: 0", shown);
-		Assert.Contains("UI/TopPanel/coinsLabel: ", shown);
+		// The 500 coins of a new player and the first day's 500.
+		Assert.Contains("UI/TopPanel/coinsLabel: 1000", shown);
+	}
+
+	[Fact]
+	public void LockStaysLocked()
+	{
+		Program.Start("Lock");
+		Run("send Lock OnSubmit anything", "send Lock OnSubmit", "wait 1");
+		Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
+		Assert.True(Main.isDemoVersion);
+	}
+
+	[Fact]
+	public void EscapeOpensExitAndExitHidesTheMenu()
+	{
+		Program.Start("Menu");
+		Run("wait 0.1", "key escape");
+		Assert.True(Find("Exit").activeSelf);
+		Assert.False(Find("Main").activeSelf);
+		Run("send Exit Exit");
+		Assert.False(Find("Exit").activeSelf);
+		Assert.False(Find("TopPanel").activeSelf);
+		Assert.Null(Camera.main);
+		Assert.False(Engine.quit);
+	}
+
+	[Fact]
+	public void ConsoleReportsUnknownCommandsAndObjects()
+	{
+		Program.Start("Menu");
+		Assert.Equal("unknown command: fly\n", Run("fly"));
+		Assert.Equal("no active object Garage\n", Run("send Garage Buy"));
+		Assert.Equal("Main has no Fly\n", Run("send Main Fly"));
 	}
 }
