@@ -19,6 +19,8 @@ public static class Program
 	public static void Start(string scene)
 	{
 		Scenes.Register();
+		// Past the Splash scene, the language pack that Loading reads there, in English.
+		if (scene != "Splash") LanguagePack.Create(new System.IO.MemoryStream(((TextAsset)Resources.Load("gameTexts")).bytes), 0);
 		Engine.LoadScene(scene);
 	}
 

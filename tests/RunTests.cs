@@ -148,3 +148,68 @@ public class RunTests : Play
 		Assert.False(Find("bot(Clone)").GetComponent<Rigidbody>().isKinematic);
 	}
 }
+
+public class RunEndTests : Play
+{
+	[Fact]
+	public void ReviveThenEndWithPopupsAndScoreScreen()
+	{
+		StartRun("revivesTotal", "1", "mysteryBoxes", "0");
+		WaitUntil(() => Stats.instance.isDead);
+		Run("wait 2.1");
+		Assert.Equal("1", Label("costText"));
+		Assert.Equal(0f, Time.timeScale);
+		int revives = PlayerPrefs.GetInt("revivesTotal", 3);
+		Run("send Revive Revive", "wait 0.1");
+		Assert.Equal(revives - 1, PlayerPrefs.GetInt("revivesTotal", 3));
+		Assert.False(Stats.instance.isDead);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(Movement.instance.enabled);
+		Assert.Equal(0, Player.position.y);
+		float z = Player.position.z;
+		Run("wait 1");
+		Assert.True(Player.position.z > z + 10);
+
+		// The second death costs 2 revives: too many, so the run ends by itself.
+		WaitUntil(() => Stats.instance.isDead, 60);
+		int score = Stats.instance.FinalScore, coins = Stats.instance.FinalCoins;
+		Run("wait 2.1");
+		Assert.Equal("2", Label("costText"));
+		Run("wait 0.5");
+		Assert.False(Find("Revive").activeSelf);
+		Assert.Equal(500 + coins, PlayerPrefs.GetInt("coinsTotal", 500));
+		Assert.Equal(score, PlayerPrefs.GetInt("highScore", 0));
+		Assert.True(Find("NewHighScorePopup").activeSelf);
+		Assert.Equal(score.ToString(), Label("NewHighScoreLabel"));
+		Run("wait 0.6", "send NewHighScorePopup OnPress true", "wait 0.1");
+		Assert.True(Find("ScoreCount").activeSelf);
+		Run("wait 3");
+		Assert.True(int.Parse(Label("scoreText")) > 0);
+		Assert.Equal((500 + coins - Stats.instance.FinalCoins + int.Parse(Label("coinsText"))).ToString(), Label("totalCoinsText"));
+		Run("send ScoreCount ExitButton", "wait 0.1");
+		Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+	}
+
+	[Fact]
+	public void PauseStopsTimeAndShowsTheMissions()
+	{
+		StartRun();
+		Run("wait 4", "send HUD PauseButton", "wait 0.5");
+		Assert.Equal(0f, Time.timeScale);
+		Assert.False(Find("Music").GetComponent<AudioSource>().isPlaying);
+		Assert.Equal("Rank 1", Label("rankLabel"));
+		Assert.Equal("Collect 50 coins", Label("descLabels0"));
+		float z = Player.position.z;
+		Run("send Pause ResumeButton", "wait 0.5");
+		Assert.True(Player.position.z > z);
+		Assert.True(Find("HUD").activeSelf);
+		Run("key escape", "wait 0.1");
+		Assert.True(Find("Pause").activeSelf);
+		int coins = Stats.instance.FinalCoins;
+		Run("send Pause ExitButton");
+		Assert.Equal(500 + coins, PlayerPrefs.GetInt("coinsTotal", 500));
+		Run("wait 0.1");
+		Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+		Assert.Equal(1f, Time.timeScale);
+	}
+}

@@ -32,7 +32,7 @@ namespace UnityEngine
 			try { return make(); } finally { makingAssets = false; }
 		}
 
-		public static IEnumerable<GameObject> Objects { get { return objects.Where(o => !o.destroyed); } }
+		public static IEnumerable<GameObject> Objects { get { return objects; } }
 
 		internal static void RequestScene(string name) { pendingScene = name; }
 
@@ -40,7 +40,6 @@ namespace UnityEngine
 		{
 			pendingScene = null;
 			foreach (GameObject go in objects.ToList()) DestroyObject(go);
-			objects.Clear();
 			invokes.Clear();
 			contacts.Clear();
 			sceneIndex = scenes.FindIndex(s => s.Key == name);
@@ -138,6 +137,7 @@ namespace UnityEngine
 				if (b.awoken) Call(b, "OnDestroy", null);
 			}
 			go.destroyed = true;
+			objects.Remove(go);
 			if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
 		}
 
