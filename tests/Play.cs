@@ -11,6 +11,8 @@ public abstract class Play
 {
 	protected Play()
 	{
+		// The last test's scene ends first: its OnDestroy writes PlayerPrefs.
+		foreach (GameObject o in Engine.Objects.ToList()) UnityEngine.Object.Destroy(o);
 		PlayerPrefs.file = null;
 		PlayerPrefs.DeleteAll();
 		UnityEngine.Random.InitState(1);
@@ -41,6 +43,23 @@ public abstract class Play
 		PlayerPrefs.SetInt("tutorial", 1);
 		for (int i = 0; i < prefs.Length; i += 2) PlayerPrefs.SetInt(prefs[i], int.Parse(prefs[i + 1]));
 		Program.Start("1");
+	}
+
+	// The menu, on a day whose reward was already given.
+	protected static void StartMenu(params string[] prefs)
+	{
+		PlayerPrefs.SetInt("dailyRewardDate", DateTime.Today.Subtract(DateTime.MinValue).Days);
+		for (int i = 0; i < prefs.Length; i += 2) PlayerPrefs.SetInt(prefs[i], int.Parse(prefs[i + 1]));
+		Program.Start("Menu");
+		Program.Run("wait 0.1");
+	}
+
+	// Takes the obstacles out of the level, so that a run goes on.
+	protected static void ClearObstacles()
+	{
+		foreach (WorldObstacles w in Enemies.instance.worlds)
+			foreach (List<GameObject> list in new[] { w.shortObstacles, w.highObstacles, w.foatingObstacles, w.dynamicObstacles, w.bridgeObstacles, w.wideShortObstacles, w.wideHighObstacles, w.wideFoatingObstacles, w.wideDynamicObstacles })
+				list.Clear();
 	}
 
 	protected static IEnumerable<GameObject> All(string name)
