@@ -166,7 +166,7 @@ public class MenuTests : Play
 		Assert.True(Find("RewardPanel").activeSelf);
 		int after = PlayerPrefs.GetInt("coinsTotal", 500) + PlayerPrefs.GetInt("revivesTotal", 3) + PlayerPrefs.GetInt("shields", 1)
 			+ PlayerPrefs.GetInt("headstarts", 1) + PlayerPrefs.GetInt("megaHeadstarts", 1) + PlayerPrefs.GetInt("score5", 1);
-		Assert.Equal(int.Parse(Label("NewRewardLabel").TrimStart('x')), after - before);
+		Assert.Equal(int.Parse(Get<OpenMysteryBox>("MysteryBox").NewRewardLabel.text.TrimStart('x')), after - before);
 		Run("send MysteryBox Tap");
 		Assert.True(Find("BoxPanel").activeSelf);
 		Assert.Equal("You have 1 mystery boxes", Label("BoxesCountLabel"));
