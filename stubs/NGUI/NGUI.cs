@@ -7,7 +7,16 @@ using UnityEngine;
 public class UIWidget : MonoBehaviour
 {
 	public Color color = Color.white;
-	protected UIPanel mPanel;
+	// The panel that draws the widget: the nearest one up the hierarchy.
+	protected UIPanel mPanel
+	{
+		get
+		{
+			for (Transform t = transform; t != null; t = t.parent)
+				if (t.GetComponent<UIPanel>() != null) return t.GetComponent<UIPanel>();
+			return null;
+		}
+	}
 	public float alpha { get { return color.a; } set { color.a = value; } }
 	public Transform cachedTransform { get { return transform; } }
 	public virtual void MakePixelPerfect() { }

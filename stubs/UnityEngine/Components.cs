@@ -70,8 +70,9 @@ namespace UnityEngine
 		public bool isStopped { get { return !isPlaying; } }
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
+		public float time;
 		public void Clear() { }
-		public void Simulate(float t, bool withChildren, bool restart) { }
+		public void Simulate(float t, bool withChildren, bool restart) { time = restart ? t : time + t; }
 	}
 
 	public enum AnimatorUpdateMode { Normal, UnscaledTime }
