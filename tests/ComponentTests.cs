@@ -230,3 +230,162 @@ static class PartsExtensions
 		return c.gameObject.activeSelf;
 	}
 }
+
+public class CameraTests : Parts
+{
+	[Fact]
+	public void CameraFollowsTheSidesDetachesAtDeathAndComesBack()
+	{
+		StartRun();
+		Run("wait 3.1", "swipe left", "wait 0.5");
+		Assert.Equal(new Vector3(1, 3, -6), Camera.main.transform.localPosition);
+		Run("swipe up", "wait 0.2");
+		Assert.True(Camera.main.transform.localPosition.y < 3);
+		WaitUntil(() => Stats.instance.isDead);
+		Run("wait 0.1");
+		Assert.Null(Camera.main.transform.parent);
+		CameraFollow.instance.Reset();
+		Assert.Equal(Player, Camera.main.transform.parent);
+		Assert.Equal(new Vector3(0, 3, -6), Camera.main.transform.localPosition);
+	}
+
+	[Fact]
+	public void ViewportFramesTheTwoCorners()
+	{
+		Camera source = New<Camera>();
+		Transform topLeft = new GameObject("topLeft").transform, bottomRight = new GameObject("bottomRight").transform;
+		float half = 10 * (float)Math.Tan(Math.PI / 6) / 2;
+		topLeft.position = new Vector3(-half * 16 / 9, half, 10);
+		bottomRight.position = new Vector3(half * 16 / 9, -half, 10);
+		UIViewport viewport = New<UIViewport>(v => { v.gameObject.AddComponent<Camera>(); v.sourceCamera = source; v.topLeft = topLeft; v.bottomRight = bottomRight; v.fullSize = 2; });
+		Run("wait 0.1");
+		Camera camera = viewport.GetComponent<Camera>();
+		Assert.Equal(0.25f, camera.rect.x, 3);
+		Assert.Equal(0.5f, camera.rect.height, 3);
+		Assert.Equal(1, camera.orthographicSize, 3);
+	}
+
+	[Fact]
+	public void CurvedWorldBendsMoveBetweenTheListedValues()
+	{
+		CurvedWorldRandomizer curves = New<CurvedWorldRandomizer>(c => { c.Xvalues = new[] { 0f, 4f }; c.Yvalues = new[] { -2f }; c.minIntervalTime = c.maxIntervalTime = 1; });
+		HashSet<float> seen = new HashSet<float>();
+		for (int i = 0; i < 60; i++)
+		{
+			Run("wait 0.5");
+			Assert.InRange(CurvedWorld_GlobalController.get._V_CW_X_Bend_Size_GLOBAL, 0, 4);
+			Assert.Equal(-2, CurvedWorld_GlobalController.get._V_CW_Y_Bend_Size_GLOBAL);
+			seen.Add(CurvedWorld_GlobalController.get._V_CW_X_Bend_Size_GLOBAL);
+		}
+		Assert.Contains(0f, seen);
+		Assert.Contains(4f, seen);
+		Assert.True(seen.Count > 2);
+	}
+}
+
+public class LibraryTests : Parts
+{
+	[Fact]
+	public void TiledSpriteTilesTheInnerRectAndCutsTheLastRowAndColumn()
+	{
+		UITiledSprite sprite = New<UITiledSprite>(s =>
+		{
+			s.gameObject.AddComponent<UIPanel>().alpha = 0.5f;
+			s.atlas = s.gameObject.AddComponent<UIAtlas>();
+			s.atlas.spriteMaterial = new Material { mainTexture = new Texture { width = 64, height = 64 } };
+			s.transform.localScale = new Vector3(100, 100, 1);
+		});
+		typeof(UISprite).GetField("mInner", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(sprite, new Rect(0, 0, 32, 32));
+		BetterList<Vector3> verts = new BetterList<Vector3>();
+		BetterList<Vector2> uvs = new BetterList<Vector2>();
+		BetterList<Color32> cols = new BetterList<Color32>();
+		sprite.OnFill(verts, uvs, cols);
+		// Tiles of 0.32: three whole and a cut one, each way.
+		Assert.Equal(64, verts.size);
+		Assert.Equal(new Vector3(1, -0.96f, 0), verts.items[60]);
+		Assert.Equal(new Vector3(1, -1, 0), verts.items[61]);
+		Assert.Equal(0.0625f, uvs.items[60].x, 4);
+		Assert.Equal(1 - 0.0625f, uvs.items[61].y, 4);
+		Assert.Equal(128, cols.items[0].a);
+
+		sprite.transform.localPosition = new Vector3(1.4f, 2.6f, 0.2f);
+		sprite.transform.localScale = new Vector3(10.4f, 3.5f, 7);
+		sprite.MakePixelPerfect();
+		Assert.Equal(new Vector3(1, 3, 0), sprite.transform.localPosition);
+		Assert.Equal(new Vector3(10, 4, 1), sprite.transform.localScale);
+	}
+
+	[Fact]
+	public void RK4IntegratesConstantAcceleration()
+	{
+		RK4.State state = new RK4 { acceleration = 2 }.integrate(new RK4.State { x = 1, v = 3 }, 0, 0.5f);
+		Assert.Equal(1 + 3 * 0.5f + 2 * 0.25f / 2, state.x, 4);
+		Assert.Equal(4, state.v, 4);
+	}
+
+	[Fact]
+	public void ColorsGivesThePaletteWithTheAlphaAndClearPastItsEnd()
+	{
+		Color first = Colors.GetColor(0, 0.5f);
+		Assert.Equal(0.16f, first.r);
+		Assert.Equal(0.5f, first.a);
+		Color past = Colors.GetColor(8);
+		Assert.Equal(0, past.r + past.g + past.b);
+		Assert.Equal(1, past.a);
+	}
+
+	static byte[] Pack(string[] ids, params string[][] languages)
+	{
+		MemoryStream stream = new MemoryStream();
+		BinaryWriter writer = new BinaryWriter(stream);
+		Action<int> write = n => writer.Write(BitConverter.GetBytes(n).Reverse().ToArray());
+		write(ids.Length);
+		foreach (string id in ids) { write(0); write(id.Length); writer.Write(Encoding.UTF8.GetBytes(id)); write(0); }
+		write(languages.Length);
+		foreach (string[] texts in languages)
+		{
+			write(0);
+			foreach (string text in texts) { write(text.Length); foreach (char c in text) writer.Write(BitConverter.GetBytes((short)c).Reverse().ToArray()); }
+			write(1); write(2); writer.Write(new byte[2]);
+		}
+		return stream.ToArray();
+	}
+
+	[Fact]
+	public void LanguagePackReadsOnlyTheChosenLanguage()
+	{
+		FieldInfo translations = typeof(LanguagePack).GetField("StringTranslations", BindingFlags.NonPublic | BindingFlags.Static);
+		translations.SetValue(null, null);
+		Assert.Equal("NO_LANG", LanguagePack.GetTranslatedString("TID_A"));
+		LanguagePack.Create(new MemoryStream(Pack(new[] { "TID_A", "TID_B" }, new[] { "one", "two" }, new[] { "eins", "zwei" })), 1);
+		Assert.Equal("zwei", LanguagePack.GetTranslatedString("TID_B"));
+		Assert.Equal("TID_C", LanguagePack.GetTranslatedString("TID_C"));
+	}
+
+	[Fact]
+	public void TimeManagerEasesOrSetsTheTimeScale()
+	{
+		TimeManager manager = New<TimeManager>();
+		manager.SetTimeScale(0.2f);
+		Assert.Equal(0.2f, Time.timeScale);
+		manager.SetTarget(1, 3);
+		Run("wait 0.5");
+		Assert.InRange(Time.timeScale, 0.5f, 0.9f);
+		Run("wait 1");
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void EachGameEventMethodRaisesItsEvent()
+	{
+		foreach (EventInfo e in typeof(GameEvents).GetEvents())
+		{
+			int raised = 0;
+			GameEvents.EventHandler handler = () => raised++;
+			e.AddEventHandler(null, handler);
+			typeof(GameEvents).GetMethod("On" + e.Name).Invoke(null, null);
+			e.RemoveEventHandler(null, handler);
+			Assert.Equal(1, raised);
+		}
+	}
+}
