@@ -209,7 +209,9 @@ public class EffectTests : Parts
 		HUDFPS fps = New<HUDFPS>(f => f.gameObject.AddComponent<UILabel>());
 		Run("wait 1.1");
 		Assert.StartsWith("FPS:  Curr 30.00", fps.GetComponent<UILabel>().text);
-		Assert.False(New<RandomOnOff>(r => r.chanceToOn = 1).isActiveAfterAFrame());
+		RandomOnOff slow = New<RandomOnOff>(r => r.chanceToOn = 1);
+		Run("wait 0.0333");
+		Assert.False(slow.gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -219,15 +221,6 @@ public class EffectTests : Parts
 		SetLabelText text = New<SetLabelText>(t => { t.gameObject.AddComponent<UILabel>(); t.stringID = "TID_DONE"; });
 		Run("wait 0.1");
 		Assert.Equal("Done", text.GetComponent<UILabel>().text);
-	}
-}
-
-static class PartsExtensions
-{
-	public static bool isActiveAfterAFrame(this Component c)
-	{
-		Program.Run("wait 0.0333");
-		return c.gameObject.activeSelf;
 	}
 }
 
