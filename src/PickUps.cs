@@ -115,10 +115,6 @@ public class PickUps : MonoBehaviour
 	/// </summary>
 	public void DoubleTap()
 	{
-		if (isNitroActive)
-		{
-			return;
-		}
 		int shields = PlayerPrefs.GetInt("shields", 0);
 		if (PlayerPrefs.GetInt("tutorial", 0) != 0)
 		{
