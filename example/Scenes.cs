@@ -155,6 +155,7 @@ public static class Scenes
 		path.p3 = Point("p3", path.transform, new Vector3(0, 0, 30));
 
 		DailyReward dailyReward = Add<DailyReward>("DailyReward", null, false);
+		dailyReward.gameObject.AddComponent<Popup>();
 		dailyReward.rewards = Enumerable.Range(0, 3).Select(i => Make("reward" + i, dailyReward.transform, false)).ToList();
 		dailyReward.ticks = Enumerable.Range(0, 7).Select(i => Make("tick" + i, dailyReward.transform, false)).ToList();
 		Fill(dailyReward);
@@ -181,6 +182,10 @@ public static class Scenes
 
 		Missions missions = Add<Missions>("Missions", ui, false);
 		missions.NextRankPopup = Make("NextRankPopup", missions.transform, false);
+		Transform rankUp = missions.NextRankPopup.transform;
+		missions.rankLabel2 = Add<UILabel>("rankLabel2", rankUp);
+		missions.NewRewardLabel2 = Add<UILabel>("NewRewardLabel2", rankUp);
+		missions.NewRewardDescription2 = Add<UILabel>("NewRewardDescription2", rankUp);
 		Fill(missions);
 		panels.Add(missions.gameObject);
 		panels.Add(Make("Bank", ui, false));

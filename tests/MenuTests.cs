@@ -183,6 +183,8 @@ public class MenuTests : Play
 		Assert.True(Find("DailyReward").activeSelf);
 		Assert.Equal(1000, PlayerPrefs.GetInt("coinsTotal", 500));
 		Assert.True(Find("tick0").activeSelf);
+		Run("wait 0.5", "send DailyReward OnPress true");
+		Assert.False(Find("DailyReward").activeSelf);
 		Program.Start("Menu");
 		Run("wait 0.1");
 		Assert.False(Find("DailyReward").activeSelf);

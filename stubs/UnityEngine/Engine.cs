@@ -39,10 +39,16 @@ namespace UnityEngine
 		public static void LoadScene(string name)
 		{
 			pendingScene = null;
+			int index = scenes.FindIndex(s => s.Key == name);
+			if (index < 0)
+			{
+				Debug.Log("Scene '" + name + "' is not in the build");
+				return;
+			}
 			foreach (GameObject go in objects.ToList()) DestroyObject(go);
 			invokes.Clear();
 			contacts.Clear();
-			sceneIndex = scenes.FindIndex(s => s.Key == name);
+			sceneIndex = index;
 			Time.timeSinceLevelLoad = 0;
 			building = true;
 			try { scenes[sceneIndex].Value(); } finally { building = false; }
