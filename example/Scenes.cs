@@ -58,7 +58,7 @@ public static class Scenes
 	{
 		foreach (FieldInfo field in component.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 		{
-			if (field.DeclaringType.Assembly != typeof(Scenes).Assembly || field.GetValue(component) != null) continue;
+			if (field.GetValue(component) != null) continue;
 			Type type = field.FieldType;
 			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) && Part(type.GetGenericArguments()[0]))
 			{
