@@ -31,7 +31,7 @@ public class HUDControls : MonoBehaviour
         instance = this;
     }
 
-    void Enable()
+    void OnEnable()
     {
         isDragging = false;
         tapTime = 0;

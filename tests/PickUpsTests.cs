@@ -97,6 +97,12 @@ public class PickUpsTests : Play
 		obstacle.transform.position = Player.position + 10 * Vector3.forward;
 		Run("wait 1", "tap", "tap");
 		Assert.False(PickUps.instance.IsNitroActive());
+
+		// A pause between two taps makes no double tap.
+		PlayerPrefs.SetInt("shields", 1);
+		Run("tap", "send HUD PauseButton", "send Pause ResumeButton", "tap");
+		Assert.False(PickUps.instance.IsNitroActive());
+		Assert.Equal(1, PlayerPrefs.GetInt("shields", 0));
 	}
 
 	[Fact]
