@@ -156,6 +156,7 @@ public class RunEndTests : Play
 	{
 		StartRun("revivesTotal", "1", "mysteryBoxes", "0");
 		WaitUntil(() => Stats.instance.isDead);
+		Assert.Equal("idle", PlayerInit.instance.Animator.trigger);
 		Run("wait 2.1");
 		Assert.Equal("1", Label("costText"));
 		Assert.Equal(0f, Time.timeScale);
@@ -166,6 +167,7 @@ public class RunEndTests : Play
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(Movement.instance.enabled);
 		Assert.Equal(0, Player.position.y);
+		Assert.Equal("run", PlayerInit.instance.Animator.trigger);
 		float z = Player.position.z;
 		Run("wait 1");
 		Assert.True(Player.position.z > z + 10);

@@ -43,9 +43,9 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public bool isKinematic;
-		public Vector3 force, torque;
+		public Vector3 force;
 		public void AddForce(Vector3 f) { force = force + f; }
-		public void AddTorque(Vector3 t) { torque = torque + t; }
+		public void AddTorque(Vector3 t) { }
 	}
 
 	public class AudioClip : Object { }
