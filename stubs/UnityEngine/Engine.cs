@@ -22,7 +22,7 @@ namespace UnityEngine
 
 		// The scene builders by name, in build order; the start registers them.
 		public static List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
-		public static int sceneIndex;
+		internal static int sceneIndex;
 		public static bool quit;
 
 		// Objects made inside make() are assets (prefabs): they never run and are not in the scene.
