@@ -384,15 +384,15 @@ public static class Scenes
 	{
 		Vector3 low = new Vector3(0, 0.5f, 0), lane = new Vector3(1.6f, 1, 1), wide = new Vector3(3.6f, 1, 1);
 		GameObject bot = Prefab("bot", low, new Vector3(1.6f, 1, 2));
-		Engine.Asset(() => bot.AddComponent<BotCar>());
+		bot.AddComponent<BotCar>();
 		bot.AddComponent<Rigidbody>().isKinematic = true;
 		GameObject wideBot = Prefab("wideBot", low, new Vector3(3.6f, 1, 2));
-		Engine.Asset(() => wideBot.AddComponent<BotCar>());
+		wideBot.AddComponent<BotCar>();
 		wideBot.AddComponent<Rigidbody>().isKinematic = true;
 		GameObject trampoline = Prefab("trampoline", Vector3.zero, new Vector3(1.6f, 1, 2), true);
-		Engine.Asset(() => trampoline.AddComponent<Trampoline>());
+		trampoline.AddComponent<Trampoline>();
 		GameObject booster = Prefab("booster", Vector3.zero, new Vector3(1.6f, 1, 10), true);
-		Engine.Asset(() => booster.AddComponent<FastForward>());
+		booster.AddComponent<FastForward>();
 		return new WorldObstacles
 		{
 			shortObstacles = new List<GameObject> { Prefab("short", low, lane) },

@@ -30,7 +30,7 @@ public class MissionManager : MonoBehaviour
 		public int skipCost;
 	}
 
-	// The PlayerPrefs key of each RewardType and the default its readers use.
+	// The PlayerPrefs key of each RewardType and the default that AchievementsManager.GetReward reads it with.
 	private static readonly string[] rewardKeys = { "scoreFactor", "score5", "coinsTotal", "headstarts", "megaHeadstarts", "shields" };
 	private static readonly int[] rewardDefaults = { 0, 1, 500, 1, 1, 1 };
 
@@ -41,9 +41,6 @@ public class MissionManager : MonoBehaviour
 	// The part of this run's counters already added to each mission's saved progress.
 	private int[] counted = new int[3];
 
-	/// <summary>
-	/// Rank N uses the node N-1 of /data/ranks, wrapping past the last.
-	/// </summary>
 	void Awake()
 	{
 		instance = this;
@@ -86,6 +83,9 @@ public class MissionManager : MonoBehaviour
 		UpdateProgress();
 	}
 
+	/// <summary>
+	/// Rank N uses the node N-1 of /data/ranks, wrapping past the last.
+	/// </summary>
 	public Mission getMission(int i)
 	{
 		return ranks[(PlayerPrefs.GetInt("rankTotal", 1) - 1) % ranks.Count][i];

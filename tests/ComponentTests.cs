@@ -32,12 +32,12 @@ public class SceneryTests : Parts
 		AutomaticBarrier barrier = New<AutomaticBarrier>(b => b.speed = 30);
 		Run("wait 1");
 		Assert.Equal(0, barrier.barrier.localEulerAngles.x, 2);
-		barrier.SendMessage("GoGoGo");
+		barrier.gameObject.SendMessage("GoGoGo");
 		Run("wait 1");
 		Assert.Equal(30, barrier.barrier.localEulerAngles.x, 1);
 		Run("wait 3");
 		Assert.Equal(75, barrier.barrier.localEulerAngles.x, 1);
-		barrier.SendMessage("Explode");
+		barrier.gameObject.SendMessage("Explode");
 		Assert.False(barrier.barrier.gameObject.activeSelf);
 		Assert.False(barrier.blockadeDeath.gameObject.activeSelf);
 		Assert.True(barrier.explosionParticle.isPlaying);
@@ -48,7 +48,7 @@ public class SceneryTests : Parts
 	{
 		GateClose gate = New<GateClose>(g => g.transform.localEulerAngles = new Vector3(80, 0, 0));
 		Run("wait 0.1");
-		gate.SendMessage("GoGoGo");
+		gate.gameObject.SendMessage("GoGoGo");
 		Run("wait 1");
 		Assert.Equal(0, gate.transform.localEulerAngles.x, 2);
 		gate.gameObject.SetActive(false);
@@ -61,7 +61,7 @@ public class SceneryTests : Parts
 		RotateObject smooth = New<RotateObject>(r => { r.axis = Vector3.up; r.minSpeed = r.maxSpeed = 90; r.resetOnDisable = true; });
 		RotateObject steps = New<RotateObject>(r => { r.axis = Vector3.up; r.minSpeed = r.maxSpeed = 90; r.interval = 0.5f; r.ignoreTimescale = true; r.started = true; });
 		Run("wait 0.1");
-		smooth.SendMessage("GoGoGo");
+		smooth.gameObject.SendMessage("GoGoGo");
 		Time.timeScale = 0.5f;
 		Run("wait 0.4");
 		Assert.Equal(18, smooth.transform.localEulerAngles.y, 1);
@@ -80,7 +80,7 @@ public class SceneryTests : Parts
 		SwingObject swing = New<SwingObject>(s => { s.maxSwing = 30 * Vector3.up; s.minSpeed = s.maxSpeed = Mathf.PI / 2 * Vector3.up; });
 		BounceObject bounce = New<BounceObject>(b => { b.maxPos = 2 * Vector3.up; b.minSpeed = b.maxSpeed = Mathf.PI / 2 * Vector3.up; }, new Vector3(0, 1, 0));
 		Run("wait 0.0333");
-		scale.SendMessage("GoGoGo");
+		scale.gameObject.SendMessage("GoGoGo");
 		Run("wait 0.5");
 		Assert.Equal(1 + 0.5f / Mathf.Sqrt(3), scale.transform.localScale.x, 2);
 		Run("wait 0.4667");
@@ -143,10 +143,10 @@ public class EffectTests : Parts
 		next.SetActive(false);
 		HelpPopup popup = New<HelpPopup>(p => p.nextPopup = next);
 		Run("wait 0.3");
-		popup.SendMessage("OnPress", true);
+		popup.gameObject.SendMessage("OnPress", true);
 		Assert.True(popup.gameObject.activeSelf);
 		Run("wait 0.3");
-		popup.SendMessage("OnPress", true);
+		popup.gameObject.SendMessage("OnPress", true);
 		Assert.False(popup.gameObject.activeSelf);
 		Assert.True(next.activeSelf);
 	}

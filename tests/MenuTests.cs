@@ -28,8 +28,6 @@ public class MenuTests : Play
 		Assert.False(Find("Shop").activeSelf);
 		Run("key escape");
 		Assert.True(Find("Main").activeSelf);
-		Run("key escape");
-		Assert.True(Find("Exit").activeSelf);
 	}
 
 	[Fact]

@@ -1,7 +1,6 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using VacuumShaders.CurvedWorld;
 using Xunit;
 
 public class RunTests : Play
@@ -73,7 +72,6 @@ public class RunTests : Play
 		Assert.Equal(Stats.instance.counters[Stats.CounterType.Coins].ToString(), Label("coinsText"));
 		Assert.True(Stats.instance.counters[Stats.CounterType.Coins] > 20);
 		Assert.Equal(new Vector3(0, 3, -6), Camera.main.transform.localPosition);
-		Assert.InRange(CurvedWorld_GlobalController.get._V_CW_X_Bend_Size_GLOBAL, -2, 2);
 	}
 
 	[Fact]

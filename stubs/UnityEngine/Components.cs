@@ -120,7 +120,7 @@ namespace UnityEngine
 		public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes >> 20); } }
 	}
 
-	// Java classes exist only on Android: off it, as here, making one throws.
+	// There is no Java VM here, though the platform reads Android: making a Java class throws, as it does off Android.
 	public class AndroidJavaObject
 	{
 		public T Call<T>(string method) { throw new NotSupportedException("no Java VM"); }

@@ -65,9 +65,9 @@ namespace UnityEngine
 			Time.Advance();
 			List<MonoBehaviour> list = objects.Where(o => o.activeInHierarchy).SelectMany(Behaviours).ToList();
 			foreach (MonoBehaviour b in list)
-				if (Runs(b) && !b.started) { b.started = true; Call(b, "Start", null); }
+				if (Runs(b) && !b.startRan) { b.startRan = true; Call(b, "Start", null); }
 			foreach (MonoBehaviour b in list)
-				if (Runs(b) && b.started) Call(b, "Update", null);
+				if (Runs(b) && b.startRan) Call(b, "Update", null);
 			foreach (Pending p in invokes.Where(p => p.time <= Time.time).ToList())
 			{
 				invokes.Remove(p);
@@ -75,7 +75,7 @@ namespace UnityEngine
 			}
 			Triggers();
 			foreach (MonoBehaviour b in list)
-				if (Runs(b) && b.started) Call(b, "LateUpdate", null);
+				if (Runs(b) && b.startRan) Call(b, "LateUpdate", null);
 			PlayerPrefs.Save();
 			if (pendingScene != null) LoadScene(pendingScene);
 		}
@@ -295,7 +295,7 @@ namespace UnityEngine
 	}
 
 	public enum KeyCode { Escape }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended }
 
 	public struct Touch
 	{

@@ -66,7 +66,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return (Transform)comps[0]; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
@@ -120,7 +119,6 @@ namespace UnityEngine
 		public Transform transform { get { return gameObject.transform; } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
-		public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
 		public void SendMessageUpwards(string methodName, object value = null)
 		{
 			bool received = false;
@@ -139,7 +137,7 @@ namespace UnityEngine
 	public class Behaviour : Component
 	{
 		bool isEnabled = true;
-		internal bool awoken, started;
+		internal bool awoken, startRan;
 		public bool enabled
 		{
 			get { return isEnabled; }
@@ -154,7 +152,7 @@ namespace UnityEngine
 		internal override Component CloneFor(GameObject owner)
 		{
 			Behaviour b = (Behaviour)base.CloneFor(owner);
-			b.awoken = b.started = false;
+			b.awoken = b.startRan = false;
 			return b;
 		}
 	}
