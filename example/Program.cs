@@ -14,6 +14,8 @@ public static class Program
 		string line;
 		while (!Engine.quit && (line = Console.ReadLine()) != null)
 			Console.Write(Run(line));
+		// As the engine does when the program ends: the last line's change is kept too.
+		PlayerPrefs.Save();
 	}
 
 	public static void Start(string scene)

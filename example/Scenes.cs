@@ -213,8 +213,20 @@ public static class Scenes
 		Fill(mysteryBox);
 		panels.Add(mysteryBox.gameObject);
 
-		Achievements achievements = Add<Achievements>("Achievements", ui, false);
-		achievements.back = main.gameObject;
+		panels.Add(AchievementsPanel(ui).gameObject);
+
+		menuRoot.panels = panels;
+		menuRoot.TopPanel = Make("TopPanel", ui);
+		Fill(menuRoot.TopPanel.AddComponent<TopBar>());
+		menuRoot.LoadingPanel = LoadingPanel(ui);
+		menuRoot.endPoint = Point("endPoint", ui, new Vector3(0, 3, 40));
+	}
+
+	// The achievements panel of the menu and of the score screen: ten entries named by their id,
+	// each header with its text.
+	static Achievements AchievementsPanel(Transform parent)
+	{
+		Achievements achievements = Add<Achievements>("Achievements", parent, false);
 		achievements.mainPanel = Panel("mainPanel", achievements.transform, true).GetComponent<UIPanel>();
 		achievements.mainPanel.gameObject.AddComponent<UIDraggablePanel>();
 		achievements.achievements = Enumerable.Range(0, 10).Select(i =>
@@ -222,15 +234,11 @@ public static class Scenes
 			Achievement achievement = Add<Achievement>(i.ToString(), achievements.mainPanel.transform);
 			achievement.ClaimButton = Make("ClaimButton", achievement.transform, false);
 			achievement.Completed = Make("Completed", achievement.transform, false);
+			achievement.Header = Add<UILabel>("Header", achievement.transform);
+			achievement.Header.gameObject.AddComponent<SetLabelText>().stringID = "TID_ACHIEVEMENT_" + i;
 			return Fill(achievement);
 		}).ToList();
-		panels.Add(achievements.gameObject);
-
-		menuRoot.panels = panels;
-		menuRoot.TopPanel = Make("TopPanel", ui);
-		Fill(menuRoot.TopPanel.AddComponent<TopBar>());
-		menuRoot.LoadingPanel = LoadingPanel(ui);
-		menuRoot.endPoint = Point("endPoint", ui, new Vector3(0, 3, 40));
+		return achievements;
 	}
 
 	static Transform Point(string name, Transform parent, Vector3 position)
@@ -302,7 +310,10 @@ public static class Scenes
 		enemies.worlds = new List<WorldObstacles>();
 		for (int world = 0; world < 2; world++)
 		{
-			trackBuilder.tracksGroups.Add(new TrackBuilder.Group { list = new List<GameObject> { Engine.Asset(() => new GameObject("track" + world)) } });
+			// The track's art holds a Nitro pickup on the middle lane.
+			GameObject track = Engine.Asset(() => new GameObject("track" + world));
+			Pickup<Nitro>().transform.SetParent(track.transform, false);
+			trackBuilder.tracksGroups.Add(new TrackBuilder.Group { list = new List<GameObject> { track } });
 			trackBuilder.joints.Add(new TrackBuilder.TrackJoint { track = Engine.Asset(() => new GameObject("joint" + world)), from = world, to = 1 - world });
 			enemies.worlds.Add(Obstacles());
 		}
@@ -370,6 +381,9 @@ public static class Scenes
 		ScoreCount score = scoreCount.AddComponent<ScoreCount>();
 		scoreCount.AddComponent<AudioSource>();
 		score.LoadingPanel = loading;
+		Achievements achievements = AchievementsPanel(ui);
+		achievements.back = scoreCount;
+		score.achievements = achievements.gameObject;
 		Fill(score);
 		scoreCount.SetActive(false);
 

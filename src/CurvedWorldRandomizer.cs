@@ -33,10 +33,10 @@ public class CurvedWorldRandomizer : MonoBehaviour {
         controller = CurvedWorld_GlobalController.get;
 
         if (Xvalues.Length > 0)
-            controller._V_CW_X_Bend_Size_GLOBAL = Xvalues[UnityEngine.Random.Range(0, Xvalues.Length)];
+            controller._V_CW_X_Bend_Size_GLOBAL = Xaxis = Xvalues[UnityEngine.Random.Range(0, Xvalues.Length)];
 
         if (Yvalues.Length > 0)
-            controller._V_CW_Y_Bend_Size_GLOBAL = Yvalues[UnityEngine.Random.Range(0, Yvalues.Length)];
+            controller._V_CW_Y_Bend_Size_GLOBAL = Yaxis = Yvalues[UnityEngine.Random.Range(0, Yvalues.Length)];
 
         if (timeRatio <= 0)
             timeRatio = 1;

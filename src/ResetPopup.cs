@@ -8,7 +8,7 @@ public class ResetPopup : MonoBehaviour
         float MusicVolume = PlayerPrefs.GetFloat("MusicVolume", 1);
         float SoundVolume = PlayerPrefs.GetFloat("SoundVolume", 1);
         int isSwipeDisabled = PlayerPrefs.GetInt("isSwipeDisabled", 0);
-        int lowParticles = PlayerPrefs.GetInt("lowParticles", 1); 
+        int lowParticles = PlayerPrefs.GetInt("lowParticles", 0); 
         PlayerPrefs.DeleteAll();
         PlayerPrefs.SetFloat("MusicVolume", MusicVolume);
         PlayerPrefs.SetFloat("SoundVolume", SoundVolume);

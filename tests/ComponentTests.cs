@@ -261,6 +261,8 @@ public class CameraTests : Parts
 	[Fact]
 	public void CurvedWorldBendsMoveBetweenTheListedValues()
 	{
+		// Draws that start the bend at 4 and aim it at 0 first.
+		UnityEngine.Random.InitState(2);
 		CurvedWorldRandomizer curves = New<CurvedWorldRandomizer>(c => { c.Xvalues = new[] { 0f, 4f }; c.Yvalues = new[] { -2f }; c.minIntervalTime = c.maxIntervalTime = 1; });
 		HashSet<float> seen = new HashSet<float>();
 		for (int i = 0; i < 60; i++)

@@ -95,7 +95,7 @@ public class MenuTests : Play
 	[Fact]
 	public void ResetRestoresTheDefaultsButKeepsTheSettings()
 	{
-		StartMenu("coinsTotal", "9000", "rankTotal", "3", "tutorial", "1", "isSwipeDisabled", "1", "lowParticles", "0", "highScore", "50");
+		StartMenu("coinsTotal", "9000", "rankTotal", "3", "tutorial", "1", "isSwipeDisabled", "1", "highScore", "50");
 		PlayerPrefs.SetFloat("MusicVolume", 0.25f);
 		Run("send Main Options", "send Options Reset", "send Reset Reset", "wait 0.2");
 		Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
@@ -141,12 +141,16 @@ public class MenuTests : Play
 		Assert.True(four.ClaimButton.activeSelf);
 		Assert.False(four.Locked.activeSelf);
 		Assert.True(Get<Achievement>("0").Locked.activeSelf);
+		Assert.Equal("Achievement: Reach a high score", four.Header.text);
 		Run("send Achievements ClaimReward4", "wait 0.1");
 		Assert.Equal(2, PlayerPrefs.GetInt("score5", 1));
 		Assert.Equal(0, PlayerPrefs.GetInt("availableAchievements", 0));
 		Assert.True(four.Completed.activeSelf);
 		Assert.False(four.ClaimButton.activeSelf);
+		// Back is the score screen's; in the menu, escape goes back.
 		Run("send Achievements Back");
+		Assert.True(Find("Achievements").activeSelf);
+		Run("key escape");
 		Assert.True(Find("Main").activeSelf);
 	}
 

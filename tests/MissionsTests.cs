@@ -15,6 +15,7 @@ public class MissionsTests : Play
 		Assert.Equal("20/50", Label("progressLabels0"));
 		Assert.Equal(0.4f, Get<UISlider>("progressSliders0").sliderValue);
 		Assert.Equal("Done", Label("progressLabels1"));
+		Assert.Equal("Bounce on a trampoline 3 times", Label("descLabels1"));
 		Assert.True(Find("completedButtons1").activeSelf);
 		Assert.False(Find("SkipButtons1").activeSelf);
 		Assert.True(Find("SkipButtons2").activeSelf);
@@ -73,6 +74,7 @@ public class MissionsTests : Play
 	public void ProgressIsKeptAndARevivedRunCountsOnce()
 	{
 		StartRun();
+		ClearNitro();
 		Run("wait 3.1", "swipe down");
 		WaitUntil(() => Stats.instance.isDead);
 		int coins = Stats.instance.FinalCoins;

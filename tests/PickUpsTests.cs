@@ -71,13 +71,12 @@ public class PickUpsTests : Play
 	}
 
 	[Fact]
-	public void NitroSmashesTheNextObstacleThenEnds()
+	public void TheTracksNitroSmashesTheNextObstacleThenEnds()
 	{
 		StartRun("shields", "1");
-		GameObject nitro = Engine.Asset(() => Scenes.Fill(new GameObject("nitro").AddComponent<Nitro>()).gameObject);
-		nitro.AddComponent<Collider>().isTrigger = true;
-		Run("wait 0.1");
-		Ahead(nitro, 5);
+		// The tracks carry a Nitro on the middle lane; then away from them.
+		WaitUntil(() => PickUps.instance.IsNitroActive(), 6);
+		Run("swipe left", "wait 0.5");
 		GameObject obstacle = Enemies.instance.worlds[0].GetObstacle(WorldObstacles.Type.Short);
 		obstacle.transform.position = Player.position + 30 * Vector3.forward;
 		Run("wait 0.5");

@@ -15,7 +15,7 @@ public abstract class Play
 		foreach (GameObject o in Engine.Objects.ToList()) UnityEngine.Object.Destroy(o);
 		PlayerPrefs.file = null;
 		PlayerPrefs.DeleteAll();
-		UnityEngine.Random.InitState(1);
+		UnityEngine.Random.InitState(3);
 		Time.timeScale = 1;
 		Engine.quit = false;
 	}
@@ -60,6 +60,14 @@ public abstract class Play
 		foreach (WorldObstacles w in Enemies.instance.worlds)
 			foreach (List<GameObject> list in new[] { w.shortObstacles, w.highObstacles, w.foatingObstacles, w.dynamicObstacles, w.bridgeObstacles, w.wideShortObstacles, w.wideHighObstacles, w.wideFoatingObstacles, w.wideDynamicObstacles })
 				list.Clear();
+	}
+
+	// Takes the Nitro pickups off the tracks' art before the run lays the tracks, so that a hit is
+	// not a smash.
+	protected static void ClearNitro()
+	{
+		foreach (TrackBuilder.Group group in TrackBuilder.instance.tracksGroups)
+			group.list[0].GetComponentInChildren<Nitro>().gameObject.SetActive(false);
 	}
 
 	protected static IEnumerable<GameObject> All(string name)

@@ -122,6 +122,7 @@ public class RunTests : Play
 	public void ASideHitBumpsBackAndTakesTheBotDown()
 	{
 		StartRun();
+		ClearNitro();
 		GameObject bot = null;
 		WaitUntil(() => (bot = All("bot(Clone)").FirstOrDefault()) != null);
 		WaitUntil(() => bot.transform.position.z - Player.position.z < 4.5f);
@@ -188,6 +189,22 @@ public class RunEndTests : Play
 		Assert.Equal((500 + coins - Stats.instance.FinalCoins + int.Parse(Label("coinsText"))).ToString(), Label("totalCoinsText"));
 		Run("send ScoreCount ExitButton", "wait 0.1");
 		Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+	}
+
+	[Fact]
+	public void TheScoreScreensAchievementsAreClaimedThenGoBack()
+	{
+		StartRun("revivesTotal", "0", "achievement4", "1", "availableAchievements", "1");
+		WaitUntil(() => Find("NewHighScorePopup").activeSelf);
+		Run("wait 0.6", "send NewHighScorePopup OnPress true", "wait 0.1", "send ScoreCount NewAchievementsOnClick", "wait 0.1");
+		Assert.False(Find("ScoreCount").activeSelf);
+		Assert.True(Find("Achievements").activeInHierarchy);
+		Assert.True(Get<Achievement>("4").ClaimButton.activeSelf);
+		Run("send Achievements ClaimReward4");
+		Assert.Equal(2, PlayerPrefs.GetInt("score5", 1));
+		Run("send Achievements Back");
+		Assert.True(Find("ScoreCount").activeSelf);
+		Assert.False(Find("Achievements").activeSelf);
 	}
 
 	[Fact]

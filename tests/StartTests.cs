@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -44,6 +45,24 @@ public class StartTests : Play
 		Assert.False(Find("TopPanel").activeSelf);
 		Assert.Null(Camera.main);
 		Assert.False(Engine.quit);
+	}
+
+	[Fact]
+	public void TheLastLineOfInputIsKept()
+	{
+		string file = System.IO.Path.GetTempFileName();
+		PlayerPrefs.file = file;
+		Console.SetIn(new System.IO.StringReader("send Main Options\nsend Options OnSwipe false\n"));
+		try
+		{
+			Program.Main(new[] { "Menu" });
+			Assert.Contains("isSwipeDisabled=i:1", System.IO.File.ReadAllLines(file));
+		}
+		finally
+		{
+			Console.SetIn(new System.IO.StreamReader(Console.OpenStandardInput()));
+			System.IO.File.Delete(file);
+		}
 	}
 
 	[Fact]
