@@ -30,7 +30,8 @@ public class MissionManager : MonoBehaviour
 		public int skipCost;
 	}
 
-	// The PlayerPrefs key of each RewardType and the default that AchievementsManager.GetReward reads it with.
+	// The PlayerPrefs key of each RewardType and the default that AchievementsManager.GetReward
+	// reads it with.
 	private static readonly string[] rewardKeys = { "scoreFactor", "score5", "coinsTotal", "headstarts", "megaHeadstarts", "shields" };
 	private static readonly int[] rewardDefaults = { 0, 1, 500, 1, 1, 1 };
 

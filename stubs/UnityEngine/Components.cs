@@ -120,7 +120,8 @@ namespace UnityEngine
 		public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes >> 20); } }
 	}
 
-	// There is no Java VM here, though the platform reads Android: making a Java class throws, as it does off Android.
+	// There is no Java VM here, though the platform reads Android: making a Java class throws, as it
+	// does off Android.
 	public class AndroidJavaObject
 	{
 		public T Call<T>(string method) { throw new NotSupportedException("no Java VM"); }
