@@ -310,11 +310,11 @@ public static class Scenes
 		enemies.worlds = new List<WorldObstacles>();
 		for (int world = 0; world < 2; world++)
 		{
-			// The track's art holds a Nitro pickup on the middle lane.
-			GameObject track = Engine.Asset(() => new GameObject("track" + world));
-			Pickup<Nitro>().transform.SetParent(track.transform, false);
-			trackBuilder.tracksGroups.Add(new TrackBuilder.Group { list = new List<GameObject> { track } });
-			trackBuilder.joints.Add(new TrackBuilder.TrackJoint { track = Engine.Asset(() => new GameObject("joint" + world)), from = world, to = 1 - world });
+			// The joint's art holds a Nitro pickup on the middle lane.
+			GameObject joint = Engine.Asset(() => new GameObject("joint" + world));
+			Pickup<Nitro>().transform.SetParent(joint.transform, false);
+			trackBuilder.tracksGroups.Add(new TrackBuilder.Group { list = new List<GameObject> { Engine.Asset(() => new GameObject("track" + world)) } });
+			trackBuilder.joints.Add(new TrackBuilder.TrackJoint { track = joint, from = world, to = 1 - world });
 			enemies.worlds.Add(Obstacles());
 		}
 
@@ -381,6 +381,8 @@ public static class Scenes
 		ScoreCount score = scoreCount.AddComponent<ScoreCount>();
 		scoreCount.AddComponent<AudioSource>();
 		score.LoadingPanel = loading;
+		score.NewAchievements = Make("NewAchievements", scoreCount.transform);
+		score.availabeleNumberLabel = Add<UILabel>("availabeleNumberLabel", score.NewAchievements.transform);
 		Achievements achievements = AchievementsPanel(ui);
 		achievements.back = scoreCount;
 		score.achievements = achievements.gameObject;

@@ -71,10 +71,10 @@ public class PickUpsTests : Play
 	}
 
 	[Fact]
-	public void TheTracksNitroSmashesTheNextObstacleThenEnds()
+	public void TheJointsNitroSmashesTheNextObstacleThenEnds()
 	{
 		StartRun("shields", "1");
-		// The tracks carry a Nitro on the middle lane; then away from them.
+		// The first joint carries a Nitro on the middle lane; then away from it.
 		WaitUntil(() => PickUps.instance.IsNitroActive(), 6);
 		Run("swipe left", "wait 0.5");
 		GameObject obstacle = Enemies.instance.worlds[0].GetObstacle(WorldObstacles.Type.Short);

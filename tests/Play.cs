@@ -62,12 +62,11 @@ public abstract class Play
 				list.Clear();
 	}
 
-	// Takes the Nitro pickups off the tracks' art before the run lays the tracks, so that a hit is
-	// not a smash.
+	// Takes the Nitro pickups off the joints' art, so that a hit is not a smash.
 	protected static void ClearNitro()
 	{
-		foreach (TrackBuilder.Group group in TrackBuilder.instance.tracksGroups)
-			group.list[0].GetComponentInChildren<Nitro>().gameObject.SetActive(false);
+		foreach (TrackBuilder.TrackJoint joint in TrackBuilder.instance.joints)
+			joint.track.GetComponentInChildren<Nitro>().gameObject.SetActive(false);
 	}
 
 	protected static IEnumerable<GameObject> All(string name)

@@ -205,6 +205,7 @@ public class RunEndTests : Play
 		Run("send Achievements Back");
 		Assert.True(Find("ScoreCount").activeSelf);
 		Assert.False(Find("Achievements").activeSelf);
+		Assert.False(Find("availabeleNumberLabel").activeInHierarchy);
 	}
 
 	[Fact]

@@ -16,7 +16,6 @@ public class TutorialTests : Play
 	public void TheFirstRunTeachesTheMovesAndEndsWithTheShield()
 	{
 		Program.Start("1");
-		ClearNitro();
 		Run("wait 0.5");
 		Assert.Equal(1, Enemies.instance.TutorialStep);
 		Assert.True(Find("Tutorial").activeSelf);
