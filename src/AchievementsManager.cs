@@ -80,15 +80,16 @@ public class AchievementsManager : MonoBehaviour
 	}
 
     /// <summary>
-    /// Rewards are indexed by their child-node order under /data/achievements. The list is reused,
-    /// so a second call would append duplicates.
+    /// Rewards are indexed by their child-node order under /data/achievements. They are loaded
+    /// once, by Start or by the first GetRewardInfo, whichever comes first.
     /// </summary>
     private void LoadRewards()
     {
-        if (rewards == null)
+        if (rewards != null)
         {
-            rewards = new List<Reward>();
+            return;
         }
+        rewards = new List<Reward>();
 
         XmlNode achievementsNode =
             Data.instance.Xml.SelectSingleNode("/data/achievements");
@@ -103,6 +104,7 @@ public class AchievementsManager : MonoBehaviour
 
     public Reward GetRewardInfo(int id)
     {
+        LoadRewards();
         // The id wraps by the reward count: with 5 rewards, id 7 uses reward 2. An empty list
         // throws DivideByZeroException.
         return rewards[id % rewards.Count];

@@ -191,7 +191,7 @@ public class Controls : MonoBehaviour
         transform.position = pos;
         
         SkidSmokeB.transform.localPosition = -Vector3.up * transform.position.y;
-        SkidSmokeB.transform.localEulerAngles = Vector3.up * transform.rotation.y;
+        SkidSmokeB.transform.localEulerAngles = Vector3.up * transform.eulerAngles.y;
 
         if (SkidSmokeB.isPlaying)
         {

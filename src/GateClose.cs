@@ -24,6 +24,6 @@ public class GateClose : MonoBehaviour {
   
   void OnDisable() {
     started = false;
-    transform.localEulerAngles = rot;
+    transform.localEulerAngles = vec = rot;
   }
 }

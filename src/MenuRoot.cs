@@ -117,7 +117,7 @@ public class MenuRoot : MonoBehaviour
 
 	private void LoadTutorial()
 	{
-		SceneManager.LoadScene("Menu");
+		SceneManager.LoadScene("1");
 	}
 
 	private void ExitGame()

@@ -29,7 +29,7 @@ public class Path : MonoBehaviour
 	{
 		if (isMove && t < 1)
 		{
-			Vector3 next = ((1-t) * ((1-t) * p0 + 3 * t * p1.position) + t * (3 * (1-t) * p2.position + t * p3.position));
+			Vector3 next = ((1-t) * (1-t) * ((1-t) * p0 + 3 * t * p1.position) + t * t * (3 * (1-t) * p2.position + t * p3.position));
 			Vector3 dir = next - fish.position;
 			fish.position = next;
 			fish.rotation = Quaternion.LookRotation (dir);

@@ -40,6 +40,7 @@ public class Stats : MonoBehaviour
 	private float currentScore = 0.0f;
 	private int previousScoreMulti = -1;
 	private float currentCoins = 0.0f;
+	private int savedCoins = 0;
 	private int scoreFactor = 0;
 	private int ranksUp = 0;
 	private int mysteryBoxes = 0;
@@ -89,6 +90,7 @@ public class Stats : MonoBehaviour
 		
 		surviveTimeCounter = 0.0f;
 		currentCoins = 0.0f;
+		savedCoins = 0;
 		currentScore = 0.0f;
 	}
 	
@@ -107,9 +109,11 @@ public class Stats : MonoBehaviour
 		counters[CounterType.Coins] = (int)currentCoins;
 
 		PlayerPrefs.SetInt("statsSurviveTimeCounter",(int)surviveTimeCounter + PlayerPrefs.GetInt("statsSurviveTimeCounter",0));
-		// This adds the survive total just written, not only this run's time.
-		PlayerPrefs.SetInt("timePerRank",PlayerPrefs.GetInt("timePerRank",0) + PlayerPrefs.GetInt("statsSurviveTimeCounter",0));
-		PlayerPrefs.SetInt("statsCoinsCounter",counters[CounterType.Coins]);
+		PlayerPrefs.SetInt("timePerRank",PlayerPrefs.GetInt("timePerRank",0) + (int)surviveTimeCounter);
+		// The coins saved so far are left out when OnDestroy adds the run's coins.
+		PlayerPrefs.SetInt("statsCoinsCounter",counters[CounterType.Coins] - savedCoins + PlayerPrefs.GetInt("statsCoinsCounter",0));
+		savedCoins = counters[CounterType.Coins];
+		surviveTimeCounter = 0.0f;
 	}
 
 	void Update()
@@ -183,10 +187,9 @@ public class Stats : MonoBehaviour
 	void OnDestroy()
 	{
 		PlayerPrefs.SetInt("statsSurviveTimeCounter",(int)surviveTimeCounter + PlayerPrefs.GetInt("statsSurviveTimeCounter",0));
-		PlayerPrefs.SetInt("timePerRank", PlayerPrefs.GetInt("timePerRank", 0) + PlayerPrefs.GetInt("statsSurviveTimeCounter",0));
+		PlayerPrefs.SetInt("timePerRank", PlayerPrefs.GetInt("timePerRank", 0) + (int)surviveTimeCounter);
 
-		// Here coins add onto the saved total; Revive overwrites it instead.
-		PlayerPrefs.SetInt("statsCoinsCounter",counters[CounterType.Coins] + PlayerPrefs.GetInt("statsCoinsCounter",0));
+		PlayerPrefs.SetInt("statsCoinsCounter",counters[CounterType.Coins] - savedCoins + PlayerPrefs.GetInt("statsCoinsCounter",0));
 	}
 	
 	public int CurrentScore

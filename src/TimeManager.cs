@@ -14,9 +14,9 @@ public class TimeManager : MonoBehaviour
 
 	void Update ()
 	{
-		// This moves timeScale toward the target by at most speed per scaled second; at timeScale
-		// 0 deltaTime is 0, so it cannot move.
-		Time.timeScale = Mathf.MoveTowards(Time.timeScale, timeScale,speed * Time.deltaTime);
+		// This moves timeScale toward the target by at most speed per real second, so it also
+		// moves from timeScale 0.
+		Time.timeScale = Mathf.MoveTowards(Time.timeScale, timeScale,speed * Time.unscaledDeltaTime);
 	}
 
 

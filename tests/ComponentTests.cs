@@ -53,6 +53,10 @@ public class SceneryTests : Parts
 		Assert.Equal(0, gate.transform.localEulerAngles.x, 2);
 		gate.gameObject.SetActive(false);
 		Assert.Equal(80, gate.transform.localEulerAngles.x, 2);
+		gate.gameObject.SetActive(true);
+		gate.gameObject.SendMessage("GoGoGo");
+		Run("wait 0.1");
+		Assert.InRange(gate.transform.localEulerAngles.x, 60, 75);
 	}
 
 	[Fact]
@@ -361,11 +365,11 @@ public class LibraryTests : Parts
 	public void TimeManagerEasesOrSetsTheTimeScale()
 	{
 		TimeManager manager = New<TimeManager>();
-		manager.SetTimeScale(0.2f);
-		Assert.Equal(0.2f, Time.timeScale);
-		manager.SetTarget(1, 3);
+		manager.SetTimeScale(0);
+		Assert.Equal(0, Time.timeScale);
+		manager.SetTarget(1, 1);
 		Run("wait 0.5");
-		Assert.InRange(Time.timeScale, 0.5f, 0.9f);
+		Assert.InRange(Time.timeScale, 0.4f, 0.6f);
 		Run("wait 1");
 		Assert.Equal(1f, Time.timeScale);
 	}

@@ -98,11 +98,12 @@ public class MenuTests : Play
 		StartMenu("coinsTotal", "9000", "rankTotal", "3", "tutorial", "1", "isSwipeDisabled", "1", "highScore", "50");
 		PlayerPrefs.SetFloat("MusicVolume", 0.25f);
 		Run("send Main Options", "send Options Reset", "send Reset Reset", "wait 0.2");
-		Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+		Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
+		Assert.True(Find("Tutorial").activeSelf);
 		Assert.Equal(0.25f, PlayerPrefs.GetFloat("MusicVolume", 1));
 		Assert.Equal(1, PlayerPrefs.GetInt("isSwipeDisabled", 0));
 		Assert.Equal(0, PlayerPrefs.GetInt("lowParticles", 1));
-		Assert.Equal(500, PlayerPrefs.GetInt("coinsTotal", 0) - 500 * (Find("DailyReward").activeSelf ? 1 : 0));
+		Assert.Equal(500, PlayerPrefs.GetInt("coinsTotal", 0));
 		Assert.Equal(0, PlayerPrefs.GetInt("highScore", 1));
 		Assert.Equal(1, PlayerPrefs.GetInt("rankTotal", 0));
 		Assert.Equal((int)Stats.CounterType.Coins, PlayerPrefs.GetInt("currentMission0", -1));

@@ -15,6 +15,8 @@ public class RunTests : Play
 		Run("send Main Stage", "wait 1");
 		Assert.Equal(1, PlayerPrefs.GetInt("gamesPerRank", 0));
 		Assert.NotEqual(fish, Find("fishes").transform.GetChild(0).position);
+		// Halfway along the path from z 0 to z 30.
+		Assert.InRange(Find("fishes").transform.GetChild(0).position.z, 13, 16);
 		Run("wait 2.1");
 		Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
 		Assert.True(Find("PowerSelect").activeSelf);
@@ -153,8 +155,9 @@ public class RunEndTests : Play
 	[Fact]
 	public void ReviveThenEndWithPopupsAndScoreScreen()
 	{
-		StartRun("revivesTotal", "1", "mysteryBoxes", "0");
+		StartRun("revivesTotal", "1", "mysteryBoxes", "0", "statsCoinsCounter", "100", "statsSurviveTimeCounter", "1000");
 		WaitUntil(() => Stats.instance.isDead);
+		int survived = Stats.instance.SurviveTimeCounter;
 		Assert.Equal("idle", PlayerInit.instance.Animator.trigger);
 		Run("wait 2.1");
 		Assert.Equal("1", Label("costText"));
@@ -162,6 +165,8 @@ public class RunEndTests : Play
 		int revives = PlayerPrefs.GetInt("revivesTotal", 3);
 		Run("send Revive Revive", "wait 0.1");
 		Assert.Equal(revives - 1, PlayerPrefs.GetInt("revivesTotal", 3));
+		Assert.Equal(1000 + survived, PlayerPrefs.GetInt("statsSurviveTimeCounter", 0));
+		Assert.Equal(0, Stats.instance.SurviveTimeCounter);
 		Assert.False(Stats.instance.isDead);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(Movement.instance.enabled);
@@ -174,6 +179,7 @@ public class RunEndTests : Play
 		// The second death costs 2 revives: too many, so the run ends by itself.
 		WaitUntil(() => Stats.instance.isDead, 60);
 		int score = Stats.instance.FinalScore, coins = Stats.instance.FinalCoins;
+		survived += Stats.instance.SurviveTimeCounter;
 		Run("wait 2.1");
 		Assert.Equal("2", Label("costText"));
 		Run("wait 0.5");
@@ -189,6 +195,10 @@ public class RunEndTests : Play
 		Assert.Equal((500 + coins - Stats.instance.FinalCoins + int.Parse(Label("coinsText"))).ToString(), Label("totalCoinsText"));
 		Run("send ScoreCount ExitButton", "wait 0.1");
 		Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+		// The run's coins and time are added to the totals once.
+		Assert.Equal(100 + coins, PlayerPrefs.GetInt("statsCoinsCounter", 0));
+		Assert.Equal(1000 + survived, PlayerPrefs.GetInt("statsSurviveTimeCounter", 0));
+		Assert.Equal(survived, PlayerPrefs.GetInt("timePerRank", 0));
 	}
 
 	[Fact]
