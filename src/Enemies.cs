@@ -586,7 +586,7 @@ public class Enemies : MonoBehaviour {
 			}
 		}
 
-		powerUp = (GameObject)Instantiate(powerUp);
+		powerUp = Instantiate(powerUp);
 		return powerUp;
 	}
 

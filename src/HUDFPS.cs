@@ -53,9 +53,9 @@ public class HUDFPS : MonoBehaviour {
             minFPS = Mathf.Min(minFPS, fps);
             maxFPS = Mathf.Max(maxFPS, fps);
 
-            if ((bool)GetComponent<UILabel>())
+            if (GetComponent<UILabel>())
             {
-                memory = (int)((float)currentProcess.WorkingSet64 * 0.000001f);
+                memory = (int)(currentProcess.WorkingSet64 * 0.000001f);
                 format = string.Format("FPS:  Curr {0:0.00}  Min {4:0.00}  Max {5:0.00}  Av {6:0.00} \n{1}MB {2}MB {3}MB ", fps, SystemInfo.graphicsMemorySize, SystemInfo.systemMemorySize, memory, minFPS, maxFPS, avFPS);
                 GetComponent<UILabel>().text = format;
             }

@@ -51,7 +51,7 @@ public class PauseMenu : MonoBehaviour
             else
             {
                 progressLabels[i].text = MissionManager.instance.CheckProgress(i) + "/" + MissionManager.instance.GetRequirement(i);
-                progressSliders[i].sliderValue = (float)MissionManager.instance.CheckProgress(i) / (float)MissionManager.instance.GetRequirement(i);
+                progressSliders[i].sliderValue = (float)MissionManager.instance.CheckProgress(i) / MissionManager.instance.GetRequirement(i);
             }
             completedButtons[i].SetActive(MissionManager.instance.CheckCompleted(i));
             descLabels[i].text = MissionManager.instance.GetDescription(i);
