@@ -37,12 +37,9 @@ public class Controls : MonoBehaviour
 
     float ease(float t)
     {
-        const float pi = 3.1415926535897932384626433f;
-        const float _2pi = 6.2831853071795864769252866f;
-
         float e1 = (Mathf.Exp(t) - 1) / (Mathf.Exp(1) - 1);
-        float ease1 = 0.5f * (Mathf.Sin(pi * (t - 0.5f)) + 1f);
-        return ease1 + 0.125f * (Mathf.Cos(_2pi * (e1 + 0.5f)) + 1f);
+        float ease1 = 0.5f * (Mathf.Sin(Mathf.PI * (t - 0.5f)) + 1f);
+        return ease1 + 0.125f * (Mathf.Cos(2 * Mathf.PI * (e1 + 0.5f)) + 1f);
     }
 
     void Awake()

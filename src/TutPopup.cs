@@ -41,7 +41,7 @@ public class TutPopup : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float t = Mathf.Cos((timer % 1f) * 3.1415927f) * 100f;
+        float t = Mathf.Cos((timer % 1f) * Mathf.PI) * 100f;
 
         switch (currentStep)
         {
