@@ -568,18 +568,18 @@ public class Enemies : MonoBehaviour {
 			powerUpTimer = UnityEngine.Random.Range(15f, maxPowerUpTimer);
 			powerUp = MissionManager.instance.drawMissionPowerUp();
 		} else {
-			int pom = UnityEngine.Random.Range(0,100);
-			if(pom < 30) {
+			int draw = UnityEngine.Random.Range(0,100);
+			if(draw < 30) {
 				powerUp = PickUps.instance.coinRush;
-			} else if(pom < 45) {
+			} else if(draw < 45) {
 				powerUp = PickUps.instance.magnet;
-			} else if(pom < 60) {
+			} else if(draw < 60) {
 				powerUp = PickUps.instance.coinMulti;
-			} else if(pom < 75) {
+			} else if(draw < 75) {
 				powerUp = PickUps.instance.scoreMulti;
-			} else if(pom < 90) {
+			} else if(draw < 90) {
 				powerUp = PickUps.instance.revive;
-			} else if(pom < 95) {
+			} else if(draw < 95) {
 				powerUp = PickUps.instance.randomBoost;
 			} else {
 				powerUp = PickUps.instance.mysteryBox;
